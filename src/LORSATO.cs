@@ -1895,8 +1895,9 @@ namespace namespace_LORSATO
         /// <summary>
         /// Clears the log, then tries every serial port in the order GetPortNames returns them. It
         /// uses 19200 baud, 8 data bits, 1 stop bit and no parity, and keeps the first port whose
-        /// connect command gets "OK". Ports that answer otherwise are closed again. Returns false
-        /// when there are no ports or no port answers.
+        /// connect command gets "OK". Ports that answer otherwise are closed again, and a port that
+        /// cannot be opened is shown in a message box and skipped. Returns false when there are no
+        /// ports or no port answers.
         /// </summary>
         public bool ASCAT10_connect()
         {
@@ -1919,9 +1920,10 @@ namespace namespace_LORSATO
 
                     try
                     {
-                        // PortName can only be set while the port is closed. A port that failed is
-                        // closed before the next try, and the loop ends as soon as a port
-                        // succeeds.
+                        // PortName can only be set while the port is closed, so a port left open by
+                        // an earlier connect or a failed try is closed first. The loop ends as soon
+                        // as a port succeeds.
+                        this.ASCAT10_disconnect();
                         this.mySerialPort.PortName = seriellePortnamen[i];
                         this.mySerialPort.BaudRate = 19200;
                         this.mySerialPort.DataBits = 8;
@@ -1936,7 +1938,7 @@ namespace namespace_LORSATO
                     catch (Exception Ex)
                     {
                         MessageBox.Show("Exception aufgetreten: " + Ex.Message);
-                        return false;
+                        continue;
                     }
                     if (this.mySerialPort.IsOpen)
                     {

@@ -39,6 +39,8 @@ namespace LORSATO.Tests
         {
             Assert.Equal("/dev/ttyUSB0", port.PortName);
             Assert.EndsWith("Connect to: /dev/ttyUSB0\r\n(*)\r\n", box.Text);
+            // A repeated connect closes the open port before the scan sets its name again.
+            Assert.True(unit.ASCAT10_connect(), box.Text);
             Assert.True(unit.ASCAT10_CMDconnect());
             unit.ASCAT10_disconnect();
             Assert.False(port.IsOpen);
