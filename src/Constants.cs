@@ -1,5 +1,3 @@
-using System.IO.Compression;
-
 namespace namespace_LORSATO
 {
     /// <summary>
@@ -8,8 +6,8 @@ namespace namespace_LORSATO
     static class Constants
     {
         /// <summary>
-        /// Compile-time const, copied into callers when they are compiled.
+        /// Milliseconds a command waits after sending before it reads the answer.
         /// </summary>
-        public const int none = 50;
+        public const int AnswerWaitMs = 50;
     }
 }

@@ -66,7 +66,7 @@ namespace namespace_LORSATO
             this.mySerialPort.Write(this.sendBuff, 0, 11);
             // The unit gets 50 ms to answer. Only what is in the input buffer at that moment is
             // read, and no further read is made.
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -120,7 +120,7 @@ namespace namespace_LORSATO
             this.sendBuff[11] = (byte)0x6E;
             this.sendBuff[12] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 13);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -167,7 +167,7 @@ namespace namespace_LORSATO
             this.sendBuff[11] = (byte)0x6E;
             this.sendBuff[12] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 13);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -210,7 +210,7 @@ namespace namespace_LORSATO
             this.sendBuff[10] = (byte)0x72;
             this.sendBuff[11] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 12);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -256,7 +256,7 @@ namespace namespace_LORSATO
             this.sendBuff[7] = (byte)0x64;
             this.sendBuff[8] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 9);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -302,7 +302,7 @@ namespace namespace_LORSATO
             this.sendBuff[6] = (byte)0x72;
             this.sendBuff[7] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 8);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -340,7 +340,7 @@ namespace namespace_LORSATO
             this.sendBuff[7] = (byte)0x68;
             this.sendBuff[8] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 9);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -370,7 +370,7 @@ namespace namespace_LORSATO
             this.sendBuff[5] = (byte)0x79;
             this.sendBuff[6] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 7);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -427,7 +427,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, sendCnt);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -453,7 +453,7 @@ namespace namespace_LORSATO
             }
 
             // Monat
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
 
             for (int i = 0; i < 255; i++)
             {
@@ -480,7 +480,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, sendCnt);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -506,7 +506,7 @@ namespace namespace_LORSATO
             }
 
             // day
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
 
             for (int i = 0; i < 255; i++)
             {
@@ -530,7 +530,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, sendCnt);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -586,7 +586,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numReceived = this.mySerialPort.BytesToRead;
             if (numReceived > 0)
             {
@@ -635,7 +635,7 @@ namespace namespace_LORSATO
             this.sendBuff[6] = (byte)0x6B;
             this.sendBuff[7] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 8);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -685,7 +685,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -733,7 +733,7 @@ namespace namespace_LORSATO
             this.sendBuff[5] = (byte)0x73;
             this.sendBuff[6] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 7);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -798,7 +798,7 @@ namespace namespace_LORSATO
             }
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -846,7 +846,7 @@ namespace namespace_LORSATO
             this.sendBuff[9] = (byte)0x72;
             this.sendBuff[10] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 11);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -912,7 +912,7 @@ namespace namespace_LORSATO
             }
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -957,7 +957,7 @@ namespace namespace_LORSATO
             this.sendBuff[5] = (byte)0x61;
             this.sendBuff[6] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 7);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1019,7 +1019,7 @@ namespace namespace_LORSATO
             }
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1063,7 +1063,7 @@ namespace namespace_LORSATO
             this.sendBuff[5] = (byte)0x64;
             this.sendBuff[6] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 7);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1124,7 +1124,7 @@ namespace namespace_LORSATO
             }
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1177,7 +1177,7 @@ namespace namespace_LORSATO
             this.sendBuff[10] = (byte)0x6E;
             this.sendBuff[11] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 12);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1237,7 +1237,7 @@ namespace namespace_LORSATO
             numOfSendBytes = 17;
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1288,7 +1288,7 @@ namespace namespace_LORSATO
             this.sendBuff[10] = (byte)0x78;
             this.sendBuff[11] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 12);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1346,7 +1346,7 @@ namespace namespace_LORSATO
             numOfSendBytes = 17;
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1396,7 +1396,7 @@ namespace namespace_LORSATO
             this.sendBuff[9] = (byte)0x6E;
             this.sendBuff[10] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 11);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1452,7 +1452,7 @@ namespace namespace_LORSATO
             numOfSendBytes = 16;
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1502,7 +1502,7 @@ namespace namespace_LORSATO
             this.sendBuff[9] = (byte)0x78;
             this.sendBuff[10] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 11);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1558,7 +1558,7 @@ namespace namespace_LORSATO
             numOfSendBytes = 16;
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1609,7 +1609,7 @@ namespace namespace_LORSATO
             this.sendBuff[11] = (byte)0x74;
             this.sendBuff[12] = (byte)0x2A;
             this.mySerialPort.Write(this.sendBuff, 0, 13);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1666,7 +1666,7 @@ namespace namespace_LORSATO
             numOfSendBytes = 17;
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1737,7 +1737,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1801,7 +1801,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
@@ -1856,7 +1856,7 @@ namespace namespace_LORSATO
             Application.DoEvents();
 
             this.mySerialPort.Write(this.sendBuff, 0, numOfSendBytes);
-            Thread.Sleep(50);
+            Thread.Sleep(Constants.AnswerWaitMs);
             numOfReceivedBytes = this.mySerialPort.BytesToRead;
             if (numOfReceivedBytes > 0)
             {
